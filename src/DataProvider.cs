@@ -47,9 +47,9 @@ public sealed class DataProvider : Form
 
         // The stored size is applied only when at least one dimension is nonzero, so a stored 0 x
         // 0 keeps the designer size.
-        if ((AppHost.Store.sj().SubSize.W != 0) ||
-            (AppHost.Store.sj().SubSize.H != 0))
-            this.Size = new System.Drawing.Size(AppHost.Store.sj().SubSize.W, AppHost.Store.sj().SubSize.H);
+        if ((AppHost.Store.GetSettings().SubSize.W != 0) ||
+            (AppHost.Store.GetSettings().SubSize.H != 0))
+            this.Size = new System.Drawing.Size(AppHost.Store.GetSettings().SubSize.W, AppHost.Store.GetSettings().SubSize.H);
 
         //テーブルのインスタンスを作成
         DataColumn dcCode = new DataColumn();           //コードカラム

@@ -161,13 +161,15 @@ internal sealed class EncodingDetectingReader : TextReader
             // 4 byte markers
             switch (cookie)
             {
-                case 0x3C000000:
-                case 0xFEFFFEFF:
+                case 0xFFFE0000:
                     i = i + 4;
                     return new al();
-                case 0x0000003C:
-                case 0xFFFEFFFE:
+                case 0x3C000000:
+                    return new al();
+                case 0x0000FEFF:
                     i = i + 4;
+                    return new am();
+                case 0x0000003C:
                     return new am();
             }
 

@@ -6,7 +6,7 @@ using System.Net;
 using System.Runtime.Serialization.Json;
 using System.Threading;
 using System.Windows.Forms;
-using User.Settings;
+using static User.Settings;
 
 public sealed partial class MainForm : Form
 {
@@ -101,11 +101,11 @@ public sealed partial class MainForm : Form
         Directory.CreateDirectory(Path.Combine(Application.StartupPath, ResourceText.sx(-2055062812)));
 
         // 設定の読み込み
-        AppHost.Store.ack();
+        AppHost.Store.Load();
 
         // ShowInTaskbar is set before InitializeComponent so the window handle is not recreated
         // after the controls exist.
-        bool showTask = AppHost.Store.sj().ShowTask;
+        bool showTask = AppHost.Store.GetSettings().ShowTask;
         this.ShowInTaskbar = showTask;
 
         this.InitializeComponent();
@@ -114,7 +114,7 @@ public sealed partial class MainForm : Form
         this.hideTaskbarMenuItem.Checked = !showTask;
 
         // 更新間隔
-        switch (AppHost.Store.sj().Timer)
+        switch (AppHost.Store.GetSettings().Timer)
         {
             // Only 5, 10 and 30 are recognised; any other saved value, including 0, falls back to
             // 60 seconds.
@@ -137,7 +137,7 @@ public sealed partial class MainForm : Form
         }
 
         // 同時接続数
-        switch (AppHost.Store.sj().ConnectLimit)
+        switch (AppHost.Store.GetSettings().ConnectLimit)
         {
             case 4:
                 this.connect4MenuItem.Checked = true;
@@ -161,7 +161,7 @@ public sealed partial class MainForm : Form
         }
 
         // 不透明度
-        switch (AppHost.Store.sj().Opacity)
+        switch (AppHost.Store.GetSettings().Opacity)
         {
             case 30:
                 this.opacity30MenuItem.Checked = true;
@@ -187,9 +187,9 @@ public sealed partial class MainForm : Form
                 break;
         }
 
-        this.topMostMenuItem.Checked = AppHost.Store.sj().TopMost;
-        this.TopMost = AppHost.Store.sj().TopMost;
-        this.backgroundMenuItem.Checked = AppHost.Store.sj().Background;
+        this.topMostMenuItem.Checked = AppHost.Store.GetSettings().TopMost;
+        this.TopMost = AppHost.Store.GetSettings().TopMost;
+        this.backgroundMenuItem.Checked = AppHost.Store.GetSettings().Background;
 
         // The tabs must exist before SetupGrids and before the width loop below.
         this.LoadTabPages();
@@ -203,9 +203,9 @@ public sealed partial class MainForm : Form
 
             // When TabInf is not empty, it must have at least TabCount entries, indexed the same
             // way as the tabs; otherwise the indexer throws.
-            if (AppHost.Store.sj().TabInf.Count > 0)
+            if (AppHost.Store.GetSettings().TabInf.Count > 0)
             {
-                ColumeWidth widths = AppHost.Store.sj().TabInf[index].ColumeW;
+                ColumeWidth widths = AppHost.Store.GetSettings().TabInf[index].ColumeW;
 
                 // A stored Code width of 0 means no widths were saved for this tab, so the
                 // designer widths are kept.
@@ -234,7 +234,7 @@ public sealed partial class MainForm : Form
         }
 
         // LastTabIndex must be within 0..TabCount-1, or setting SelectedIndex throws.
-        this.tabControl1.SelectedIndex = AppHost.Store.sj().LastTabIndex;
+        this.tabControl1.SelectedIndex = AppHost.Store.GetSettings().LastTabIndex;
     }
     #endregion
 

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.Reflection;
 using System.Runtime.Serialization.Json;
-using User.Settings;
+using static User.Settings;
 
 /// <summary>
 /// Process-wide singletons, created the first time any member of this class is touched.
@@ -25,6 +25,22 @@ internal sealed class AppHost
         // example App.exe gives App.settings.xml.
         AppHost.Store = new SettingsStore(Path.Combine(Application.StartupPath, Assembly.GetExecutingAssembly().GetName().Name + ".settings.xml"));
         AppHost.BrowserHost = new BrowserForm();
+    }
+    #endregion
+
+    #region Mainメソッド
+    [STAThread]
+    static void Main()
+    {
+        Application.Run(new MainForm());
+    }
+    #endregion
+
+    #region チャート表示
+    // LogLines の最初のコードのチャートを表示する
+    public void cz()
+    {
+        AppHost.BrowserHost.ShowChart(AppHost.LogLines[0]);
     }
     #endregion
 }

@@ -1,0 +1,10 @@
+using System;
+
+internal static class af
+{
+    // 大文字小文字を区別しない比較
+    public static bool px(string a, string b)
+    {
+        return string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
+    }
+}
