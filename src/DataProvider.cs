@@ -174,7 +174,7 @@ public sealed class DataProvider : Form
     }
 
     // Webページをストリームとして非同期で返す
-    private static Task<Stream> DownloadDataTaskAsync(Uri address)
+    internal static Task<Stream> DownloadDataTaskAsync(Uri address)
     {
         // 非同期の終了をマークするタスク
         var tcs = new TaskCompletionSource<Stream>();

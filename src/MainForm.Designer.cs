@@ -239,6 +239,7 @@ public sealed partial class MainForm
         this.toolStripButton1.Name = "toolStripButton1";
         this.toolStripButton1.Size = new System.Drawing.Size(35, 22);
         this.toolStripButton1.Text = "追加";
+        this.toolStripButton1.Click += new System.EventHandler(this.toolStripButton1_Click);
         // 
         // toolStripButton2
         // 
@@ -246,6 +247,7 @@ public sealed partial class MainForm
         this.toolStripButton2.Name = "toolStripButton2";
         this.toolStripButton2.Size = new System.Drawing.Size(35, 22);
         this.toolStripButton2.Text = "停止";
+        this.toolStripButton2.Click += new System.EventHandler(this.toolStripButton2_Click);
         // 
         // toolStripButton3
         // 
@@ -317,6 +319,8 @@ public sealed partial class MainForm
         this.MainMenuStrip = this.menuStrip1;
         this.Name = "MainForm";
         this.Text = "Kabu";
+        this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainForm_FormClosing);
+        this.Shown += new System.EventHandler(this.MainForm_Shown);
         this.menuStrip1.ResumeLayout(false);
         this.menuStrip1.PerformLayout();
         this.toolStrip1.ResumeLayout(false);

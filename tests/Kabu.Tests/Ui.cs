@@ -31,6 +31,52 @@ internal static class Ui
         return AppHost.Store.GetSettings();
     }
 
+    // 設定と銘柄リストを消した窓
+    public static MainForm FreshForm()
+    {
+        FreshSettings();
+        string lists = Path.Combine(Application.StartupPath, ResourceText.sx(-2055062812));
+        if (Directory.Exists(lists))
+        {
+            Directory.Delete(lists, true);
+        }
+        return new MainForm();
+    }
+
+    public static System.ComponentModel.BindingList<RealKabu.Kabu> List(MainForm form)
+    {
+        return (System.ComponentModel.BindingList<RealKabu.Kabu>)Call(form, "CurrentList");
+    }
+
+    // 次に開く銘柄入力に text を入れて OK を押す
+    public static void Answer(string text)
+    {
+        Timer timer = new Timer() { Interval = 100 };
+        timer.Tick += (sender, e) =>
+        {
+            foreach (Form open in Application.OpenForms)
+            {
+                if (open is InputDialog)
+                {
+                    timer.Stop();
+                    Get<TextBox>(open, "textBox1").Text = text;
+                    Get<Button>(open, "button1").PerformClick();
+                    return;
+                }
+            }
+        };
+        timer.Start();
+    }
+
+    // 一つのプロセスの中でスタンドインのサーバーを動かし、プロキシにする
+    public static StubServer Server()
+    {
+        StubServer server = new StubServer(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "stocks.tsv"), 0);
+        server.Start();
+        System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy("http://127.0.0.1:" + server.Port);
+        return server;
+    }
+
     // cond が成り立つまでメッセージを処理しながら待つ
     public static void WaitFor(Func<bool> cond)
     {
