@@ -87,24 +87,32 @@ public sealed partial class MainForm
         this.interval5MenuItem.Name = "interval5MenuItem";
         this.interval5MenuItem.Size = new System.Drawing.Size(152, 22);
         this.interval5MenuItem.Text = "5秒";
+        this.interval5MenuItem.Tag = 5;
+        this.interval5MenuItem.Click += new System.EventHandler(this.intervalMenuItem_Click);
         // 
         // interval10MenuItem
         // 
         this.interval10MenuItem.Name = "interval10MenuItem";
         this.interval10MenuItem.Size = new System.Drawing.Size(152, 22);
         this.interval10MenuItem.Text = "10秒";
+        this.interval10MenuItem.Tag = 10;
+        this.interval10MenuItem.Click += new System.EventHandler(this.intervalMenuItem_Click);
         // 
         // interval30MenuItem
         // 
         this.interval30MenuItem.Name = "interval30MenuItem";
         this.interval30MenuItem.Size = new System.Drawing.Size(152, 22);
         this.interval30MenuItem.Text = "30秒";
+        this.interval30MenuItem.Tag = 30;
+        this.interval30MenuItem.Click += new System.EventHandler(this.intervalMenuItem_Click);
         // 
         // interval60MenuItem
         // 
         this.interval60MenuItem.Name = "interval60MenuItem";
         this.interval60MenuItem.Size = new System.Drawing.Size(152, 22);
         this.interval60MenuItem.Text = "60秒";
+        this.interval60MenuItem.Tag = 60;
+        this.interval60MenuItem.Click += new System.EventHandler(this.intervalMenuItem_Click);
         // 
         // toolStripMenuItem7
         // 
@@ -122,24 +130,32 @@ public sealed partial class MainForm
         this.connect2MenuItem.Name = "connect2MenuItem";
         this.connect2MenuItem.Size = new System.Drawing.Size(152, 22);
         this.connect2MenuItem.Text = "2";
+        this.connect2MenuItem.Tag = 2;
+        this.connect2MenuItem.Click += new System.EventHandler(this.connectMenuItem_Click);
         // 
         // connect4MenuItem
         // 
         this.connect4MenuItem.Name = "connect4MenuItem";
         this.connect4MenuItem.Size = new System.Drawing.Size(152, 22);
         this.connect4MenuItem.Text = "4";
+        this.connect4MenuItem.Tag = 4;
+        this.connect4MenuItem.Click += new System.EventHandler(this.connectMenuItem_Click);
         // 
         // connect8MenuItem
         // 
         this.connect8MenuItem.Name = "connect8MenuItem";
         this.connect8MenuItem.Size = new System.Drawing.Size(152, 22);
         this.connect8MenuItem.Text = "8";
+        this.connect8MenuItem.Tag = 8;
+        this.connect8MenuItem.Click += new System.EventHandler(this.connectMenuItem_Click);
         // 
         // connect16MenuItem
         // 
         this.connect16MenuItem.Name = "connect16MenuItem";
         this.connect16MenuItem.Size = new System.Drawing.Size(152, 22);
         this.connect16MenuItem.Text = "16";
+        this.connect16MenuItem.Tag = 16;
+        this.connect16MenuItem.Click += new System.EventHandler(this.connectMenuItem_Click);
         // 
         // toolStripMenuItem10
         // 
@@ -158,30 +174,40 @@ public sealed partial class MainForm
         this.opacity30MenuItem.Name = "opacity30MenuItem";
         this.opacity30MenuItem.Size = new System.Drawing.Size(152, 22);
         this.opacity30MenuItem.Text = "30%";
+        this.opacity30MenuItem.Tag = 30;
+        this.opacity30MenuItem.Click += new System.EventHandler(this.opacityMenuItem_Click);
         // 
         // opacity50MenuItem
         // 
         this.opacity50MenuItem.Name = "opacity50MenuItem";
         this.opacity50MenuItem.Size = new System.Drawing.Size(152, 22);
         this.opacity50MenuItem.Text = "50%";
+        this.opacity50MenuItem.Tag = 50;
+        this.opacity50MenuItem.Click += new System.EventHandler(this.opacityMenuItem_Click);
         // 
         // opacity70MenuItem
         // 
         this.opacity70MenuItem.Name = "opacity70MenuItem";
         this.opacity70MenuItem.Size = new System.Drawing.Size(152, 22);
         this.opacity70MenuItem.Text = "70%";
+        this.opacity70MenuItem.Tag = 70;
+        this.opacity70MenuItem.Click += new System.EventHandler(this.opacityMenuItem_Click);
         // 
         // opacity90MenuItem
         // 
         this.opacity90MenuItem.Name = "opacity90MenuItem";
         this.opacity90MenuItem.Size = new System.Drawing.Size(152, 22);
         this.opacity90MenuItem.Text = "90%";
+        this.opacity90MenuItem.Tag = 90;
+        this.opacity90MenuItem.Click += new System.EventHandler(this.opacityMenuItem_Click);
         // 
         // opacity100MenuItem
         // 
         this.opacity100MenuItem.Name = "opacity100MenuItem";
         this.opacity100MenuItem.Size = new System.Drawing.Size(152, 22);
         this.opacity100MenuItem.Text = "100%";
+        this.opacity100MenuItem.Tag = 100;
+        this.opacity100MenuItem.Click += new System.EventHandler(this.opacityMenuItem_Click);
         // 
         // toolStripMenuItem4
         // 
@@ -197,12 +223,14 @@ public sealed partial class MainForm
         this.showTaskbarMenuItem.Name = "showTaskbarMenuItem";
         this.showTaskbarMenuItem.Size = new System.Drawing.Size(152, 22);
         this.showTaskbarMenuItem.Text = "表示する";
+        this.showTaskbarMenuItem.Click += new System.EventHandler(this.taskbarMenuItem_Click);
         // 
         // hideTaskbarMenuItem
         // 
         this.hideTaskbarMenuItem.Name = "hideTaskbarMenuItem";
         this.hideTaskbarMenuItem.Size = new System.Drawing.Size(152, 22);
         this.hideTaskbarMenuItem.Text = "表示しない";
+        this.hideTaskbarMenuItem.Click += new System.EventHandler(this.taskbarMenuItem_Click);
         // 
         // toolStripSeparator1
         // 
@@ -214,12 +242,14 @@ public sealed partial class MainForm
         this.topMostMenuItem.Name = "topMostMenuItem";
         this.topMostMenuItem.Size = new System.Drawing.Size(152, 22);
         this.topMostMenuItem.Text = "最前面に表示";
+        this.topMostMenuItem.Click += new System.EventHandler(this.topMostMenuItem_Click);
         // 
         // backgroundMenuItem
         // 
         this.backgroundMenuItem.Name = "backgroundMenuItem";
         this.backgroundMenuItem.Size = new System.Drawing.Size(152, 22);
         this.backgroundMenuItem.Text = "バックグラウンド更新";
+        this.backgroundMenuItem.Click += new System.EventHandler(this.backgroundMenuItem_Click);
         // 
         // toolStrip1
         // 
@@ -305,7 +335,10 @@ public sealed partial class MainForm
         // 
         // notifyIcon1
         // 
+        this.notifyIcon1.Icon = this.Icon;
         this.notifyIcon1.Text = "Kabu";
+        this.notifyIcon1.Visible = true;
+        this.notifyIcon1.DoubleClick += new System.EventHandler(this.notifyIcon1_DoubleClick);
         // 
         // MainForm
         // 
@@ -320,6 +353,7 @@ public sealed partial class MainForm
         this.Name = "MainForm";
         this.Text = "Kabu";
         this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainForm_FormClosing);
+        this.Load += new System.EventHandler(this.MainForm_Load);
         this.Shown += new System.EventHandler(this.MainForm_Shown);
         this.menuStrip1.ResumeLayout(false);
         this.menuStrip1.PerformLayout();

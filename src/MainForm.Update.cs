@@ -105,23 +105,6 @@ public sealed partial class MainForm
     #endregion
 
     #region イベント関連のメソッド
-    // 表示されたら更新を始める
-    private void MainForm_Shown(object sender, EventArgs e)
-    {
-        updateTimer.SynchronizingObject = this;
-        updateTimer.Elapsed += this.updateTimer_Elapsed;
-        updateTimer.Start();
-        this.UpdateKabu();
-    }
-
-    private void MainForm_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
-    {
-        updateTimer.Stop();
-        updateTimer.Elapsed -= this.updateTimer_Elapsed;
-        this.StopUpdate();
-        this.SaveLists();
-    }
-
     private void updateTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
     {
         if (!updating)
@@ -130,20 +113,26 @@ public sealed partial class MainForm
         }
     }
 
-    // 更新の停止と開始
+    // 更新を始める: タイマーと、すぐに一回
+    private void StartUpdate()
+    {
+        updateTimer.Start();
+        this.UpdateKabu();
+    }
+
+    // 更新の停止と開始。チェックが付いている間は止めておく
     private void toolStripButton2_Click(object sender, EventArgs e)
     {
-        if (updateTimer.Enabled)
+        this.toolStripButton2.Checked = !this.toolStripButton2.Checked;
+        this.toolStripButton2.Text = this.toolStripButton2.Checked ? "開始" : "停止";
+        if (this.toolStripButton2.Checked)
         {
             updateTimer.Stop();
             this.StopUpdate();
-            this.toolStripButton2.Text = "開始";
         }
         else
         {
-            updateTimer.Start();
-            this.toolStripButton2.Text = "停止";
-            this.UpdateKabu();
+            this.StartUpdate();
         }
     }
     #endregion

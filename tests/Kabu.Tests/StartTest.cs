@@ -5,20 +5,6 @@ using static User.Settings;
 
 public class StartTest
 {
-    // コードと逆日歩の幅のほかは 40
-    private static ColumeWidth Widths(int code, int last)
-    {
-        object widths = new ColumeWidth();
-        foreach (var property in typeof(ColumeWidth).GetProperties())
-        {
-            property.SetValue(widths, 40);
-        }
-        ColumeWidth result = (ColumeWidth)widths;
-        result.コード = code;
-        result.逆日歩 = last;
-        return result;
-    }
-
     // 保存された設定が窓に反映される (ジョブ 1)
     [Fact]
     public void SavedSettingsAreApplied()
@@ -32,8 +18,8 @@ public class StartTest
         settings.LastTabIndex = 1;
         settings.TabInf = new List<TabInfo>
         {
-            new TabInfo { CtlName = "a", PrivateName = "一", ColumeW = Widths(50, 77) },
-            new TabInfo { CtlName = "b", PrivateName = "二", ColumeW = Widths(61, 40) },
+            new TabInfo { CtlName = "a", PrivateName = "一", ColumeW = Ui.Widths(50, 77) },
+            new TabInfo { CtlName = "b", PrivateName = "二", ColumeW = Ui.Widths(61, 40) },
         };
         AppHost.Store.Save();
 

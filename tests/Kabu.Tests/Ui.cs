@@ -31,6 +31,20 @@ internal static class Ui
         return AppHost.Store.GetSettings();
     }
 
+    // コードと逆日歩の幅のほかは 40
+    public static User.Settings.ColumeWidth Widths(int code, int last)
+    {
+        object widths = new User.Settings.ColumeWidth();
+        foreach (var property in typeof(User.Settings.ColumeWidth).GetProperties())
+        {
+            property.SetValue(widths, 40);
+        }
+        User.Settings.ColumeWidth result = (User.Settings.ColumeWidth)widths;
+        result.コード = code;
+        result.逆日歩 = last;
+        return result;
+    }
+
     // 設定と銘柄リストを消した窓
     public static MainForm FreshForm()
     {
