@@ -21,8 +21,8 @@ public sealed class DataProvider : Form
     #region private属性
     private DataTable resultTable;
     private DataTable dtKabu = new DataTable();
-    private readonly string trg1 = "http://mini.kabutan.jp/";
-    private readonly string trg2 = "http://mini.kabutan.jp/search/search.php";
+    private readonly string trg1 = "http://mini.kabutan.jp/?date=date_str";
+    private readonly string trg2 = "http://mini.kabutan.jp/search/search.php?date=date_str";
     private IContainer components;
     private TextBox dateBox;
     private Button searchButton;
@@ -163,7 +163,7 @@ public sealed class DataProvider : Form
 
         statusLabel.Text = "お待ちください・・";
 
-        SetQuery(trg1.Replace("date_str", dateBox.Text));
+        SetQuery(trg1.Replace("date_str", UrlEncode(dateBox.Text, Encoding.UTF8)));
 
         var dTask = GetHoge(GetQuery());
         dTask.ContinueWith(prevTask =>
@@ -180,8 +180,14 @@ public sealed class DataProvider : Form
         var tcs = new TaskCompletionSource<Stream>();
         var wc = new WebClient();
 
-        // 非同期が終了したときのハンドラを登録する
-        wc.OpenReadCompleted += (sender, args) => tcs.SetResult(args.Result);
+        // 非同期が終了したときのハンドラを登録する。失敗したらタスクも失敗 (args.Error) で終える
+        wc.OpenReadCompleted += (sender, args) =>
+        {
+            if (args.Error != null)
+                tcs.SetException(args.Error);
+            else
+                tcs.SetResult(args.Result);
+        };
 
         // 非同期のリクエストを発行する
         wc.OpenReadAsync(address);
@@ -389,6 +395,18 @@ public sealed class DataProvider : Form
         dgv.Invalidate();
     }
 
+    // Mono の DataGridView は RowContextMenuStripNeeded を起こさないので、右クリックで起こしてメニューを出す
+    private void tdnetGridView_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+    {
+        if (e.Button == MouseButtons.Right && e.RowIndex >= 0 && Type.GetType("Mono.Runtime") != null)
+        {
+            DataGridViewRowContextMenuStripNeededEventArgs args = new DataGridViewRowContextMenuStripNeededEventArgs(e.RowIndex);
+            tdnetGridView_RowContextMenuStripNeeded(sender, args);
+            if (args.ContextMenuStrip != null)
+                args.ContextMenuStrip.Show(Cursor.Position);
+        }
+    }
+
     #region コンポーネントデザイナで生成されたコード
     /// <summary>
     /// Closing hides the form instead of releasing it, so the same instance can be shown again.
@@ -501,6 +519,7 @@ public sealed class DataProvider : Form
         this.tdnetGridView.Size = new System.Drawing.Size(292, 197);
         this.tdnetGridView.TabIndex = 1;
         this.tdnetGridView.RowContextMenuStripNeeded += new DataGridViewRowContextMenuStripNeededEventHandler(this.tdnetGridView_RowContextMenuStripNeeded);
+        this.tdnetGridView.CellMouseClick += new DataGridViewCellMouseEventHandler(this.tdnetGridView_CellMouseClick);
         // 
         // statusStrip1
         // 
@@ -588,7 +607,7 @@ public sealed class DataProvider : Form
 
             //2ページ目以上の分のタスクリストを生成し、そのタスクリストを実施し、終了を同期する。
 
-            SetQuery(trg2.Replace("date_str", dateBox.Text));
+            SetQuery(trg2.Replace("date_str", UrlEncode(dateBox.Text, Encoding.UTF8)));
 
             // 更に高速化(2)
             // 　総ページ数分並列化処理する

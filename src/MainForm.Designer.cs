@@ -285,6 +285,7 @@ public sealed partial class MainForm
         this.toolStripButton3.Name = "toolStripButton3";
         this.toolStripButton3.Size = new System.Drawing.Size(59, 22);
         this.toolStripButton3.Text = "開示検索";
+        this.toolStripButton3.Click += new System.EventHandler(this.toolStripButton3_Click);
         // 
         // statusStrip1
         // 

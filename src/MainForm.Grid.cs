@@ -137,6 +137,18 @@ public sealed partial class MainForm
         }
     }
 
+    // 適時開示の検索窓を開く。閉じても隠れるだけなので、同じ窓をまた表示する
+    private void toolStripButton3_Click(object sender, EventArgs e)
+    {
+        if (this.dataProvider == null)
+        {
+            this.dataProvider = new DataProvider();
+            this.dataProvider.Owner = this;
+        }
+        this.dataProvider.Show();
+        this.dataProvider.Activate();
+    }
+
     // 選択している銘柄のページをブラウザで開く。XXXX があればコードに置き換え、無ければコードを後ろに付ける
     private void linkMenuItem_Click(object sender, EventArgs e)
     {
