@@ -10,6 +10,13 @@ public class HideShowTest
         Ui.Call(form, "WndProc", message);
     }
 
+    // 更新中に最小化する
+    private static void MinimizeWhileUpdating(Form form)
+    {
+        typeof(MainForm).GetField("updating", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
+        Minimize(form);
+    }
+
     private static System.Timers.Timer UpdateTimer()
     {
         return Ui.Get<System.Timers.Timer>(typeof(MainForm), "updateTimer");
@@ -22,8 +29,7 @@ public class HideShowTest
         using (MainForm form = Ui.FreshForm())
         {
             form.Show();
-            typeof(MainForm).GetField("updating", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
-            Minimize(form);
+            MinimizeWhileUpdating(form);
             Assert.False(form.Visible);
             Assert.False(UpdateTimer().Enabled);
 
@@ -40,8 +46,7 @@ public class HideShowTest
         {
             form.Show();
             Ui.Get<ToolStripMenuItem>(form, "backgroundMenuItem").PerformClick();
-            typeof(MainForm).GetField("updating", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
-            Minimize(form);
+            MinimizeWhileUpdating(form);
             Assert.False(form.Visible);
             Assert.True(UpdateTimer().Enabled);
         }
