@@ -185,14 +185,16 @@ internal sealed class EncodingDetectingReader : TextReader
             cookie >>= 8;
             switch (cookie)
             {
-                case 0x3C00:
                 case 0xFEFF:
                     i = i + 2;
                     return Encoding.BigEndianUnicode.GetDecoder();
                 case 0x003C:
+                    return Encoding.BigEndianUnicode.GetDecoder();
                 case 0xFFFE:
                     i = i + 2;
                     // Little-endian UTF-16 without emitting a marker.
+                    return new UnicodeEncoding(false, false).GetDecoder();
+                case 0x3C00:
                     return new UnicodeEncoding(false, false).GetDecoder();
             }
         }

@@ -40,8 +40,14 @@ public class EncodingDetectingReaderTest
     }
 
     [Fact]
-    public void Ucs4IsReadWithAndWithoutMark()
+    public void Utf16AndUcs4AreReadWithAndWithoutMark()
     {
+        string page = "<html><head><title>株価</title></head><body>テスト</body></html>";
+        Assert.Equal(page, Read(new UnicodeEncoding(false, false).GetBytes(page), Encoding.UTF8));
+        Assert.Equal(page, Read(new UnicodeEncoding(true, false).GetBytes(page), Encoding.UTF8));
+        Assert.Equal(page, Read(new byte[] { 0xFF, 0xFE }.Concat(new UnicodeEncoding(false, false).GetBytes(page)).ToArray(), Encoding.UTF8));
+        Assert.Equal(page, Read(new byte[] { 0xFE, 0xFF }.Concat(new UnicodeEncoding(true, false).GetBytes(page)).ToArray(), Encoding.UTF8));
+
         byte[] little = new UTF32Encoding(false, false).GetBytes("<a>株</a>");
         byte[] big = new UTF32Encoding(true, false).GetBytes("<a>株</a>");
         Assert.Equal("<a>株</a>", Read(little, Encoding.UTF8));
