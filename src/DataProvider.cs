@@ -353,6 +353,7 @@ public sealed class DataProvider : Form
         // The override below only hides the window. Calling the base implementation directly is
         // what releases the form.
         base.Dispose(true);
+        GC.SuppressFinalize(this);
     }
 
     private void DataProvider_Load(object sender, EventArgs e)

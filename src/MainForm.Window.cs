@@ -74,6 +74,9 @@ public sealed partial class MainForm
             settings.SubSize = new Dimensions() { W = this.dataProvider.Width, H = this.dataProvider.Height };
             this.dataProvider.DisposeComponents();
         }
+        // 終了時のファイナライザがチャート窓とトレイアイコンに触れないようにする
+        GC.SuppressFinalize(AppHost.BrowserHost);
+        this.notifyIcon1.Dispose();
         AppHost.Store.Save();
 
         this.SaveLists();
