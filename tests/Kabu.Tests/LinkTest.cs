@@ -24,7 +24,10 @@ public class LinkTest
             menu.Items[0].PerformClick();
             menu.Items[4].PerformClick();
             Ui.WaitFor(() => File.Exists(opened) && File.ReadAllLines(opened).Length == 2);
-            Assert.Equal(new[] { "http://stocks.finance.yahoo.co.jp/stocks/detail/?code=7203", "http://www.your-alert-service.com/shortselling/7203.html" }, File.ReadAllLines(opened));
+            // xdg-open は並んで走るので、書かれる順は決まらない
+            string[] lines = File.ReadAllLines(opened);
+            Array.Sort(lines, StringComparer.Ordinal);
+            Assert.Equal(new[] { "http://stocks.finance.yahoo.co.jp/stocks/detail/?code=7203", "http://www.your-alert-service.com/shortselling/7203.html" }, lines);
         }
     }
 }
