@@ -5,26 +5,7 @@ public sealed partial class HotKeyRegistration
     #region Accessedイベント
     public void AddAccessed(EventHandler handler)
     {
-        EventHandler originalRef;
-        EventHandler newRef;
-        do
-        {
-            originalRef = this.Accessed;
-            newRef = (EventHandler)Delegate.Combine(originalRef, handler);
-        }
-        while ((object)originalRef != (object)System.Threading.Interlocked.CompareExchange(ref this.Accessed, newRef, originalRef));
-    }
-
-    public void RemoveAccessed(EventHandler handler)
-    {
-        EventHandler originalRef;
-        EventHandler newRef;
-        do
-        {
-            originalRef = this.Accessed;
-            newRef = (EventHandler)Delegate.Remove(originalRef, handler);
-        }
-        while ((object)originalRef != (object)System.Threading.Interlocked.CompareExchange(ref this.Accessed, newRef, originalRef));
+        this.Accessed += handler;
     }
 
     // ホットキーが押されたときに呼ばれる
