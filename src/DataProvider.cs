@@ -258,7 +258,7 @@ public sealed class DataProvider : Form
                     return;
                 }
 
-                for (int index = 0; index < searchRslt.Count; index += 7)
+                for (int index = 0; index + 6 < searchRslt.Count; index += 7)
                 {
                     DataRow row = resultTable.NewRow();
                     row.BeginEdit();
@@ -285,11 +285,11 @@ public sealed class DataProvider : Form
                     return;
                 }
 
-                // ①ｘx銘柄 1 / 5　→　②５ページ　→　「５」　だけ取り出
-                List<char> charArr = searchPage[4].Value.Replace("/", string.Empty).AsEnumerable().ToList();
-                // Convert.ToInt32 throws if the last character is not a digit. That case is
-                // handled by the catch below as an error.
-                SetTotalPages(Convert.ToInt32(charArr.Last().ToString()));
+                // ①ｘx銘柄 1 / 5　→　②５ページ　→　「/」の後の「５」　だけ取り出
+                string[] charArr = searchPage[4].Value.Split('/');
+                // Convert.ToInt32 throws if the text after the last '/' is not a number. That case
+                // is handled by the catch below as an error.
+                SetTotalPages(Convert.ToInt32(charArr.Last()));
             }
         }
         catch (Exception ex)

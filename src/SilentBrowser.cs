@@ -41,7 +41,8 @@ public sealed class SilentBrowser : WebBrowser
     // 新規ウィンドウを作成しようとした時に発生するイベント
     protected override void OnNewWindow(CancelEventArgs e)
     {
-        // 処理部分を省略すると新規ウィンドウが作成されなくなる
+        // キャンセルして新規ウィンドウを作成させない
+        e.Cancel = true;
     }
     #endregion
 }

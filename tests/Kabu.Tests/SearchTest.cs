@@ -1,5 +1,8 @@
+using System.ComponentModel;
 using System.Data;
+using System.IO;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using Xunit;
 
@@ -41,9 +44,17 @@ public class SearchTest
             menu.Items[0].PerformClick();
             Assert.Equal("7203", AppHost.LogLines[0]);
             Assert.True(AppHost.BrowserHost.Visible);
+            CancelEventArgs newWindow = new CancelEventArgs();
+            Ui.Call(Ui.Get<SilentBrowser>(AppHost.BrowserHost, "webBrowser1"), "OnNewWindow", newWindow);
+            Assert.True(newWindow.Cancel);
             AppHost.BrowserHost.Close();
 
             Assert.Empty(Search(form, "2026-12-01").Rows);
+
+            // 10 ページ以上の総ページ数
+            DataProvider search = Ui.Get<DataProvider>(form, "dataProvider");
+            Ui.Call(search, "GetPageData", new MemoryStream(Encoding.UTF8.GetBytes("<!DOCTYPE html>\n<html><body><div><table><tr><td>1</td><td>2</td><td>3</td><td>4</td><td>5</td><td>6</td><td>7</td></tr></table></div><div></div><div></div><div></div><div>1 / 12</div></body></html>")));
+            Assert.Equal(12, search.GetTotalPages());
             form.Close();
         }
         server.Stop();
