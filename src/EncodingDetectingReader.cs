@@ -71,8 +71,9 @@ internal sealed class EncodingDetectingReader : TextReader
         }
 
         // The characters decoded while sniffing are discarded. Reading restarts at byte 0 with the
-        // chosen decoder.
+        // chosen decoder, cleared of any partial character left from sniffing.
         this.baseStream.Seek(0, SeekOrigin.Begin);
+        currentDecoder.Reset();
         nextPosChars = posChars = 0;
 
         // Consumes the marker bytes so they are not decoded as text.
@@ -572,7 +573,7 @@ internal sealed class EncodingDetectingReader : TextReader
             byteLen = baseStream.Read(byteBuffer, 0, byteBuffer.Length);
             bytePos = 0;
             if (byteLen == 0)
-                return -1;
+                return 0;
             this.FillCharBuffer();
         }
         if (posChars < nextPosChars)
@@ -603,7 +604,7 @@ internal sealed class EncodingDetectingReader : TextReader
             cbuffer[entriesRead + index] = (char)ch;
             entriesRead++;
 
-            if (entriesRead + index == count)
+            if (entriesRead == count)
                 break;
 
             if (ch == 13)
@@ -639,6 +640,11 @@ internal sealed class EncodingDetectingReader : TextReader
     }
 
     public override void Close()
+    {
+        baseStream.Close();
+    }
+
+    protected override void Dispose(bool disposing)
     {
         baseStream.Close();
     }

@@ -37,6 +37,16 @@ public class EncodingDetectingReaderTest
     {
         Encoding latin1 = Encoding.GetEncoding("iso-8859-1");
         Assert.Equal("<p>café</p>", Read(latin1.GetBytes("<p>café</p>"), latin1));
+
+        // 見本の 16384 バイト目で切れた文字、読み終えた後の Read、Dispose で閉じるストリーム
+        string page = new string('a', 16383) + "株価";
+        MemoryStream stream = new MemoryStream(Encoding.UTF8.GetBytes(page));
+        using (EncodingDetectingReader reader = new EncodingDetectingReader(stream, Encoding.UTF8))
+        {
+            Assert.Equal(page, reader.ReadToEnd());
+            Assert.Equal(0, reader.Read(new char[4], 0, 4));
+        }
+        Assert.False(stream.CanRead);
     }
 
     [Fact]
