@@ -39,7 +39,7 @@ public sealed partial class HotKeyRegistration : IDisposable
         #region Register/UnRegisterメソッド
         // 使用する外部関数
         // 登録
-        [DllImport("user32.dll", EntryPoint = "RegisterHotKey")]
+        [DllImport("user32.dll", EntryPoint = "RegisterHotKey", SetLastError = true)]
         static extern int Register(
             IntPtr hWnd,     // 各ウィンドウのハンドル
             int id,          // ホットキーの ID
@@ -82,6 +82,12 @@ public sealed partial class HotKeyRegistration : IDisposable
 
                     // Stops at the first free ID, because the same key combination must not be
                     // registered twice.
+                    break;
+                }
+
+                // 他のアプリケーションが同じキーの組み合わせを登録済み (1409) なら、どの ID でも失敗する
+                if (Marshal.GetLastWin32Error() == 1409)
+                {
                     break;
                 }
             }
