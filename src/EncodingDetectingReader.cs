@@ -164,14 +164,14 @@ internal sealed class EncodingDetectingReader : TextReader
             {
                 case 0xFFFE0000:
                     i = i + 4;
-                    return new al();
+                    return new Ucs4Decoder();
                 case 0x3C000000:
-                    return new al();
+                    return new Ucs4Decoder();
                 case 0x0000FEFF:
                     i = i + 4;
-                    return new am();
+                    return new Ucs4BigEndianDecoder();
                 case 0x0000003C:
-                    return new am();
+                    return new Ucs4BigEndianDecoder();
             }
 
             // UTF-8 BOM == 0xEF 0xBB 0xBF
@@ -403,7 +403,7 @@ internal sealed class EncodingDetectingReader : TextReader
             if (c == '<')
             {
                 string tag = ReadName();
-                if (tag != null && af.px(tag, "meta"))
+                if (tag != null && StringUtil.EqualsIgnoreCase(tag, "meta"))
                 {
                     string httpEquiv = null;
                     string actualValue = null;
@@ -414,17 +414,17 @@ internal sealed class EncodingDetectingReader : TextReader
                         if (tag == null)
                             break;
 
-                        if (af.px(tag, "http-equiv"))
+                        if (StringUtil.EqualsIgnoreCase(tag, "http-equiv"))
                         {
                             httpEquiv = result;
                         }
-                        else if (af.px(tag, "content"))
+                        else if (StringUtil.EqualsIgnoreCase(tag, "content"))
                         {
                             actualValue = result;
                         }
                     }
 
-                    if (httpEquiv != null && af.px(httpEquiv, "Content-Type") && actualValue != null)
+                    if (httpEquiv != null && StringUtil.EqualsIgnoreCase(httpEquiv, "Content-Type") && actualValue != null)
                     {
                         int index = actualValue.IndexOf("charset=");
                         if (index >= 0)

@@ -3,16 +3,16 @@ using System.Text;
 /// <summary>
 /// UCS-4 (下位バイトが先) のデコーダ。3C 00 00 00 で始まるテキスト用
 /// </summary>
-internal class al : Decoder
+internal class Ucs4Decoder : Decoder
 {
     private Decoder decoder;
 
-    public al()
+    public Ucs4Decoder()
         : this(false)
     {
     }
 
-    protected al(bool bigEndian)
+    protected Ucs4Decoder(bool bigEndian)
     {
         this.decoder = new UTF32Encoding(bigEndian, false).GetDecoder();
     }
