@@ -24,13 +24,13 @@ public sealed class ExpressionMatcher
     }
 
     // 開始タグを省略できるか
-    public bool qp()
+    public bool IsStartTagOptional()
     {
         return this.startTagOptional;
     }
 
     // 内容モデルが name を許すか
-    public bool qo(string name, Resolver resolver)
+    public bool CanContain(string name, Resolver resolver)
     {
         return this.content.Matches(name, resolver);
     }

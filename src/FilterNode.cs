@@ -124,24 +124,24 @@ public sealed class FilterNode
     public void SetQuantifier(char c)
     {
         // An unrecognised character resets the quantifier to None.
-        Quantifier moodSelector = Quantifier.None;
+        Quantifier quantifier = Quantifier.None;
 
         switch (c)
         {
             case '?':
-                moodSelector = Quantifier.Standard;
+                quantifier = Quantifier.Standard;
 
                 break;
             case '*':
-                moodSelector = Quantifier.Wildcard;
+                quantifier = Quantifier.Wildcard;
 
                 break;
             case '+':
-                moodSelector = Quantifier.Extra;
+                quantifier = Quantifier.Extra;
 
                 break;
         }
-        this.wildcardMode = moodSelector;
+        this.wildcardMode = quantifier;
     }
 
     public bool Matches(string s, Resolver resolver)
@@ -171,9 +171,9 @@ public sealed class FilterNode
             {
                 // The resolver may return null or a matcher that is not ready, and the literal is
                 // skipped in either case.
-                ExpressionMatcher engine = resolver.aao(patt);
+                ExpressionMatcher declaration = resolver.FindDeclaration(patt);
 
-                if (engine != null && engine.qp() && engine.qo(s, resolver))
+                if (declaration != null && declaration.IsStartTagOptional() && declaration.CanContain(s, resolver))
                 {
                     return true;
                 }

@@ -17,7 +17,7 @@ public sealed class Resolver
     }
 
     // 宣言が無ければ null
-    public ExpressionMatcher aao(string name)
+    public ExpressionMatcher FindDeclaration(string name)
     {
         ExpressionMatcher declaration;
         this.declarations.TryGetValue(name, out declaration);
