@@ -367,8 +367,7 @@ public sealed class DataProvider : Form
 
     private void chartMenuItem_Click(object sender, EventArgs e)
     {
-        AppHost flm = new AppHost();
-        flm.cz();
+        new AppHost().ShowChart();
     }
 
     private void tdnetGridView_RowContextMenuStripNeeded(object sender, DataGridViewRowContextMenuStripNeededEventArgs e)
@@ -376,18 +375,18 @@ public sealed class DataProvider : Form
         DataGridView dgv = (DataGridView)sender;
         // The shared list is refilled each time the menu is requested, so it holds only the codes
         // of the current selection.
-        if (AppHost.LogLines == null)
+        if (AppHost.SelectedCodes == null)
         {
-            AppHost.LogLines = new List<string>();
+            AppHost.SelectedCodes = new List<string>();
         }
 
-        AppHost.LogLines.Clear();
+        AppHost.SelectedCodes.Clear();
 
         //選択されている行のコードを集める
         if (dgv.Rows[e.RowIndex].Cells["コード"].Value.ToString() != string.Empty)
         {
             for (int i = 0; i < dgv.SelectedRows.Count; i++)
-                AppHost.LogLines.Add(dgv.SelectedRows[i].Cells["コード"].Value.ToString());
+                AppHost.SelectedCodes.Add(dgv.SelectedRows[i].Cells["コード"].Value.ToString());
 
             e.ContextMenuStrip = cmsTdChangePrice;
         }

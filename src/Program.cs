@@ -13,7 +13,7 @@ internal sealed class AppHost
 {
     #region Fieldメソッド
     public static SettingsStore Store;
-    public static List<string> LogLines;
+    public static List<string> SelectedCodes;
     public static BrowserForm BrowserHost;
     private static EventHandler OnHotKey;
     #endregion
@@ -37,10 +37,10 @@ internal sealed class AppHost
     #endregion
 
     #region チャート表示
-    // LogLines の最初のコードのチャートを表示する
-    public void cz()
+    // SelectedCodes の最初のコードのチャートを表示する
+    public void ShowChart()
     {
-        AppHost.BrowserHost.ShowChart(AppHost.LogLines[0]);
+        AppHost.BrowserHost.ShowChart(AppHost.SelectedCodes[0]);
     }
     #endregion
 }

@@ -42,7 +42,7 @@ public class SearchTest
             ContextMenuStrip menu = Ui.Get<ContextMenuStrip>(Ui.Get<DataProvider>(form, "dataProvider"), "cmsTdChangePrice");
             Assert.True(menu.Visible);
             menu.Items[0].PerformClick();
-            Assert.Equal("7203", AppHost.LogLines[0]);
+            Assert.Equal("7203", AppHost.SelectedCodes[0]);
             Assert.True(AppHost.BrowserHost.Visible);
             CancelEventArgs newWindow = new CancelEventArgs();
             Ui.Call(Ui.Get<SilentBrowser>(AppHost.BrowserHost, "webBrowser1"), "OnNewWindow", newWindow);
