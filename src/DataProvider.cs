@@ -21,8 +21,8 @@ public sealed class DataProvider : Form
     #region private属性
     private DataTable resultTable;
     private DataTable dtKabu = new DataTable();
-    private readonly string trg1 = "http://mini.kabutan.jp/?date=date_str";
-    private readonly string trg2 = "http://mini.kabutan.jp/search/search.php?date=date_str";
+    private readonly string firstPageUrl = "http://mini.kabutan.jp/?date=date_str";
+    private readonly string searchPageUrl = "http://mini.kabutan.jp/search/search.php?date=date_str";
     private IContainer components;
     private TextBox dateBox;
     private Button searchButton;
@@ -59,12 +59,12 @@ public sealed class DataProvider : Form
         dcCode.Unique = false;                          //ユニークを設定しない
         dtKabu.Columns.Add(dcCode);                     //テーブルにカラムを加える
 
-        DataColumn dcTIt = new DataColumn();            //銘柄カラム
-        dcTIt.DefaultValue = string.Empty;              //デフォルト値を設定
-        dcTIt.ColumnName = "銘柄";                      //カラムの名前
-        dcTIt.DataType = typeof(string);                //データ型を設定
-        dcTIt.Unique = false;                           //ユニークを設定しない
-        dtKabu.Columns.Add(dcTIt);                      //テーブルにカラムを加える
+        DataColumn dcItem = new DataColumn();           //銘柄カラム
+        dcItem.DefaultValue = string.Empty;             //デフォルト値を設定
+        dcItem.ColumnName = "銘柄";                     //カラムの名前
+        dcItem.DataType = typeof(string);               //データ型を設定
+        dcItem.Unique = false;                          //ユニークを設定しない
+        dtKabu.Columns.Add(dcItem);                     //テーブルにカラムを加える
 
         DataColumn dcTime = new DataColumn();           //時間カラム
         dcTime.DefaultValue = string.Empty;             //デフォルト値を設定
@@ -137,7 +137,7 @@ public sealed class DataProvider : Form
 
         if (e.KeyCode == Keys.Return)
         {
-            searchButton_Click(sender, e as EventArgs);
+            searchButton_Click(sender, e);
         }
     }
 
@@ -163,12 +163,12 @@ public sealed class DataProvider : Form
 
         statusLabel.Text = "お待ちください・・";
 
-        SetQuery(trg1.Replace("date_str", UrlEncode(dateBox.Text, Encoding.UTF8)));
+        SetQuery(firstPageUrl.Replace("date_str", UrlEncode(dateBox.Text, Encoding.UTF8)));
 
-        var dTask = GetHoge(GetQuery());
+        var dTask = LoadPage(GetQuery());
         dTask.ContinueWith(prevTask =>
         {
-            PostProcessAsync(prevTask);
+            LoadRemainingPages(prevTask);
         });
 
     }
@@ -194,7 +194,7 @@ public sealed class DataProvider : Form
         return tcs.Task;
     }
 
-    private Task<bool> GetHoge(string url)
+    private Task<bool> LoadPage(string url)
     {
         if (url == string.Empty)
             return new Task<bool>(() => false);
@@ -205,7 +205,7 @@ public sealed class DataProvider : Form
             Task<Stream> dTask = DownloadDataTaskAsync(new Uri(url));
 
             // ページの内容(データ)を見つけたら、GetPageData()を呼ぶ
-            return dTask.ContinueWith<bool>(PostProcessAsync);
+            return dTask.ContinueWith<bool>(ParsePage);
         }
         catch (AggregateException)
         {
@@ -586,7 +586,7 @@ public sealed class DataProvider : Form
     /// A faulted download is skipped without parsing. The method returns true regardless, so the
     /// fan-out stage still runs.
     /// </summary>
-    private bool PostProcessAsync(Task<Stream> dTask)
+    private bool ParsePage(Task<Stream> dTask)
     {
         if ((dTask).Exception == null)
             GetPageData(dTask.Result);
@@ -597,7 +597,7 @@ public sealed class DataProvider : Form
     /// Runs once after the first page has been parsed and totalPages is known. It then fetches the
     /// remaining pages in parallel.
     /// </summary>
-    private void PostProcessAsync(Task<bool> dTask)
+    private void LoadRemainingPages(Task<bool> dTask)
     {
         if (dTask.Result == true)
         {
@@ -607,7 +607,7 @@ public sealed class DataProvider : Form
 
             //2ページ目以上の分のタスクリストを生成し、そのタスクリストを実施し、終了を同期する。
 
-            SetQuery(trg2.Replace("date_str", UrlEncode(dateBox.Text, Encoding.UTF8)));
+            SetQuery(searchPageUrl.Replace("date_str", UrlEncode(dateBox.Text, Encoding.UTF8)));
 
             // 更に高速化(2)
             // 　総ページ数分並列化処理する
@@ -623,9 +623,7 @@ public sealed class DataProvider : Form
                 // ページの内容(データ)を見つけたとき
                 taskList.Add(tsk.ContinueWith(tskcc =>
                 {
-                    // tsk is a Task<Stream>, so this resolves to the parsing overload, not to this
-                    // method.
-                    PostProcessAsync(tsk);
+                    ParsePage(tsk);
                     return true;
                 }));
             });
@@ -633,7 +631,7 @@ public sealed class DataProvider : Form
             // リストの終了条件
             if (taskList.Count() == 0)
             {
-                this.BeginInvoke((Action)end);
+                this.BeginInvoke((Action)EndSearch);
                 return;
             }
 
@@ -666,7 +664,7 @@ public sealed class DataProvider : Form
     /// This is the same finish as the ContinueWhenAll path, for searches with a single page. It
     /// must run on the UI thread.
     /// </summary>
-    private void end()
+    private void EndSearch()
     {
         statusLabel.Text = "LinkAreaで指定したリンク先データの取得が完了";
 
