@@ -224,10 +224,10 @@ public sealed class DataProvider : Form
             using (StreamReader sr = new StreamReader(receiveStream, Encoding.UTF8))
             using (MarkupCleaner htmlReader = new MarkupCleaner())
             {
-                htmlReader.pn(sr);
+                htmlReader.SetInputStream(sr);
                 sr.ReadLine();
-                htmlReader.pn("HTML");
-                htmlReader.pn(ParseMode.Html);
+                htmlReader.SetDocType("HTML");
+                htmlReader.SetParseMode(ParseMode.Html);
 
                 // データの詳細を取得する
                 System.Xml.Linq.XDocument doc = XDocument.Load(htmlReader);

@@ -61,9 +61,9 @@ public sealed partial class MainForm
             using (EncodingDetectingReader reader = new EncodingDetectingReader(download.Result, Encoding.UTF8))
             using (MarkupCleaner htmlReader = new MarkupCleaner())
             {
-                htmlReader.pn(reader);
-                htmlReader.pn("HTML");
-                htmlReader.pn(ParseMode.Html);
+                htmlReader.SetInputStream(reader);
+                htmlReader.SetDocType("HTML");
+                htmlReader.SetParseMode(ParseMode.Html);
                 return XDocument.Load(htmlReader);
             }
         });

@@ -12,17 +12,17 @@ public sealed class MarkupCleaner : TextReader
     private ParseMode mode;
     private TextReader output;
 
-    public void pn(TextReader input)
+    public void SetInputStream(TextReader input)
     {
         this.input = input;
     }
 
-    public void pn(string docType)
+    public void SetDocType(string docType)
     {
         this.docType = docType;
     }
 
-    public void pn(ParseMode mode)
+    public void SetParseMode(ParseMode mode)
     {
         this.mode = mode;
     }
