@@ -1,16 +1,5 @@
-using System.Windows.Forms;
-
 public sealed partial class BrowserForm
 {
-    #region チャート表示
-    // コードのチャートを表示する
-    public void ShowChart(string code)
-    {
-        this.webBrowser1.Navigate(this.url + code);
-        this.Show();
-    }
-    #endregion
-
     #region Windowsフォーム デザイナで生成されたコード
     private void InitializeComponent()
     {

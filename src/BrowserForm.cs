@@ -21,6 +21,15 @@ public sealed partial class BrowserForm : Form
     }
     #endregion
 
+    #region チャート表示
+    // コードのチャートを表示する
+    public void ShowChart(string code)
+    {
+        this.webBrowser1.Navigate(this.url + code);
+        this.Show();
+    }
+    #endregion
+
     #region Disposeメソッド
     /// <summary>
     /// This override never calls base.Dispose, so disposing the form only hides the window and its
