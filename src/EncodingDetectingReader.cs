@@ -79,7 +79,7 @@ internal sealed class EncodingDetectingReader : TextReader
         // Consumes the marker bytes so they are not decoded as text.
         if (posBytes > 0)
         {
-            int dummyBytes = stream.Read(byteBuffer, 0, posBytes);
+            stream.Read(byteBuffer, 0, posBytes);
         }
 
         // Empty buffers make the first Read refill from the stream.
@@ -231,7 +231,7 @@ internal sealed class EncodingDetectingReader : TextReader
     private bool MatchString(string s)
     {
         int ch = PeekChar();
-        if (ch != (int)s[0])
+        if (ch != s[0])
             return false;
 
         int i = 0;
@@ -350,8 +350,6 @@ internal sealed class EncodingDetectingReader : TextReader
     /// </summary>
     internal Decoder ReadMetaCharset()
     {
-        Decoder decoder = null;
-
         if (MatchString("<meta "))
         {
             string httpEquiv = ReadAttribute("http-equiv");
@@ -379,12 +377,7 @@ internal sealed class EncodingDetectingReader : TextReader
             }
         }
 
-        if (decoder == null)
-        {
-            return DetectFromMetaTags();
-        }
-
-        return decoder;
+        return DetectFromMetaTags();
     }
 
     /// <summary>
@@ -472,19 +465,17 @@ internal sealed class EncodingDetectingReader : TextReader
         if (ch == -1)
             return null;
 
-        char Char = (char)ch;
+        char c = (char)ch;
         int start = posChars;
-        while (posChars < (nextPosChars - 1) && (Char.IsLetterOrDigit(Char) || Char == '-' || Char == '_' || Char == ':'))
+        while (posChars < (nextPosChars - 1) && (char.IsLetterOrDigit(c) || c == '-' || c == '_' || c == ':'))
         {
-            Char = charBuffer[++posChars];
+            c = charBuffer[++posChars];
         }
 
         if (start == posChars)    // No valid characters found
             return null;
 
-        string token = new string(charBuffer, start, posChars - start);
-
-        return token;
+        return new string(charBuffer, start, posChars - start);
     }
 
     // bypass whitespace characters
@@ -500,10 +491,10 @@ internal sealed class EncodingDetectingReader : TextReader
     // skip to the given character
     internal void SeekChar(char ch)
     {
-        char Char = (char)PeekChar();
-        while (posChars < (nextPosChars - 1) && Char != ch)
+        char c = (char)PeekChar();
+        while (posChars < (nextPosChars - 1) && c != ch)
         {
-            Char = charBuffer[++posChars];
+            c = charBuffer[++posChars];
         }
     }
 
