@@ -40,7 +40,7 @@ public sealed class SettingsStore
 		this.SetFilePath( path);
 		this.SetSettings( new User.Settings());
 	}
-	#region >分割< 12:40 2013年5月27日 月曜日
+	#region Changedイベント
 
 	public void AddChanged( EventHandler handler)
 	{
@@ -67,9 +67,9 @@ public sealed class SettingsStore
 		}
 		while( (object)originalRef != (object)System.Threading.Interlocked.CompareExchange( ref event_, newRef, originalRef));
 	}
-	#endregion >分割<
+	#endregion
 
-	#region >分割< 23:24 2012年8月27日 月曜日 >分割<
+	#region Changedイベントの発生
 	//イベントハンドラ呼び出し
 	protected void OnChanged( EventArgs e)
 	{
@@ -87,14 +87,14 @@ public sealed class SettingsStore
 		//	なかったら：既定値で初期化します
 		if( !File.Exists( this.GetFilePath()))
 		{
-			foreach( PropertyDescriptor dirParam in TypeDescriptor.GetProperties( typeof( User.Settings)))
+			foreach( PropertyDescriptor property in TypeDescriptor.GetProperties( typeof( User.Settings)))
 			{
 			    // Only properties carrying DefaultValueAttribute are reset; the others keep their
 			    // constructor values.
-			    var defVal = dirParam.Attributes[typeof( DefaultValueAttribute)] as DefaultValueAttribute;
+			    var defVal = property.Attributes[typeof( DefaultValueAttribute)] as DefaultValueAttribute;
 				if( defVal != null)
 				{
-					dirParam.SetValue( this.GetSettings(), defVal.Value);
+					property.SetValue( this.GetSettings(), defVal.Value);
 				}
 			}
 			// Keeps TabInf a non-null empty list when no file exists.
@@ -128,8 +128,8 @@ public sealed class SettingsStore
 		    // Disposing the writer first flushes the XML into fs before the stream closes.
 		    using( var xmlWrite = XmlWriter.Create( fs, ws))
 		    {
-			    var serializerLog = new DataContractSerializer( typeof( User.Settings));
-			    serializerLog.WriteObject( xmlWrite, this.GetSettings());
+			    var serializer = new DataContractSerializer( typeof( User.Settings));
+			    serializer.WriteObject( xmlWrite, this.GetSettings());
 		    }
 		}
 		// Runs only after a complete write; an exception above skips it.
