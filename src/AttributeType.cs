@@ -1,5 +1,3 @@
-using System.Windows.Forms;
-
 /// <summary>
 /// Default is zero, so an unset value of this type reads as Default.
 /// </summary>

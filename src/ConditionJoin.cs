@@ -1,5 +1,3 @@
-using System.Xml.Schema;
-
 /// <summary>
 /// None is zero, so an unset value of this type reads as None.
 /// </summary>

@@ -14,7 +14,7 @@ using System.Xml.Linq;
 using Microsoft.VisualBasic;
 
 /// <summary>
-/// Kabu.cs
+/// その日の適時開示を検索する窓
 /// </summary>
 public sealed class DataProvider : Form
 {
